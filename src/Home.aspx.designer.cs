@@ -1,0 +1,9 @@
+namespace DigiLockerApp
+{
+    public partial class Home
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.Label lblMessage;
+    }
+}
