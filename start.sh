@@ -15,7 +15,7 @@ db="psql -h 127.0.0.1 -U digilocker -d digilocker -tAq"
 dotnet build "$here/src/DigiLockerApp.csproj" -nologo -v q
 
 pkill -f fastcgi-mono-server4 || true
-[ -f /tmp/digilocker-nginx.pid ] && nginx -c /tmp/digilocker-nginx.conf -s stop && sleep 1
+[ -f /tmp/digilocker-nginx.pid ] && nginx -c /tmp/digilocker-nginx.conf -s stop 2>/dev/null && sleep 1
 cat > /tmp/digilocker-nginx.conf <<CONF
 pid /tmp/digilocker-nginx.pid;
 error_log /tmp/digilocker-nginx.log;

@@ -59,9 +59,9 @@ namespace DigiLockerApp
                     {
                         Session["APP_ID"] = objDetails.appId;
                         Session["APP_KEY"] = objDetails.appKey;
-                        // Response.Redirect ends the request by throwing ThreadAbortException,
-                        // which this catch block also receives and logs.
-                        Response.Redirect(Config.DigiGetCode + "response_type=code&client_id=" + objDetails.appId + "&state=" + objDetails.token + "&redirect_uri=" + Config.redirectURI);
+                        // endResponse false sends the 302 without a ThreadAbortException, so a
+                        // success is not logged as an exception.
+                        Response.Redirect(Config.DigiGetCode + "response_type=code&client_id=" + objDetails.appId + "&state=" + objDetails.token + "&redirect_uri=" + Config.redirectURI, false);
                     }
                     else
                         lblMessage.Text = objDetails.errorMsg;

@@ -11,9 +11,11 @@ message() { curl -s "$base?$1" | sed -n 's:.*<span id="lblMessage">\(.*\)</span>
 sql() { psql -h 127.0.0.1 -U digilocker -d digilocker -tAc "$1"; }
 rows() { sql "SELECT count(*) FROM api_log $1"; }
 
+before=$(rows)
 location=$(curl -s -o /dev/null -w '%{http_code} %{redirect_url}' "$base?code=$(enc T0K3N-1001)&CRN=$(enc CRN1001)")
 check "known pair redirects" "$(sed 's/state=[0-9a-f]\{32\}&/state=S\&/' <<< "$location")" \
     "302 https://authorize.invalid/oauth2/authorize?response_type=code&client_id=APP-1001&state=S&redirect_uri=https://app.invalid/callback"
+check "a good request logs nothing" "$(rows)" "$before"
 
 check "unknown token" "$(message "code=$(enc T0K3N-1002)&CRN=$(enc CRN1001)")" "Invalid token for this CRN."
 check "missing CRN" "$(message "code=$(enc T0K3N-1001)")" "There is some techincal issue."
