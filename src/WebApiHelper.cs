@@ -19,14 +19,15 @@ namespace DigiLockerApp
             request.Method = "POST";
             request.ContentType = JSON;
 
-            var postWriter = new StreamWriter(request.GetRequestStream());
-            postWriter.Write(postString);
-            postWriter.Close();
+            using (var postWriter = new StreamWriter(request.GetRequestStream()))
+            {
+                postWriter.Write(postString);
+            }
 
-            var response_ = new StreamReader(request.GetResponse().GetResponseStream());
-            response = response_.ReadToEnd();
-
-            response_.Close();
+            using (var response_ = new StreamReader(request.GetResponse().GetResponseStream()))
+            {
+                response = response_.ReadToEnd();
+            }
             // GetResponse is called a second time only to close it, and HttpWebRequest returns the
             // same response object.
             request.GetResponse().Close();
