@@ -24,9 +24,9 @@ namespace DigiLockerApp
                 postWriter.Write(postString);
             }
 
-            using (var response_ = new StreamReader(request.GetResponse().GetResponseStream()))
+            using (var responseReader = new StreamReader(request.GetResponse().GetResponseStream()))
             {
-                response = response_.ReadToEnd();
+                response = responseReader.ReadToEnd();
             }
             // GetResponse is called a second time only to close it, and HttpWebRequest returns the
             // same response object.
