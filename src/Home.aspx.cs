@@ -38,14 +38,14 @@ namespace DigiLockerApp
                 {
                     // The same ClsCrypto key decrypts both values, so CRN and code must have been
                     // encrypted with that one key.
-                    ClsCrypto obj = new ClsCrypto("xxxxxxxxxx");
-                    Session["CRN"] = obj.Decrypt(CRN);
-                    Session["API_TOKEN"] = obj.Decrypt(CODE);
+                    ClsCrypto crypto = new ClsCrypto("xxxxxxxxxx");
+                    Session["CRN"] = crypto.Decrypt(CRN);
+                    Session["API_TOKEN"] = crypto.Decrypt(CODE);
 
                     string CRN_No = Convert.ToString(Session["CRN"]);
                     string url = Config.ValidateToken;
-                    ValidateTOKEN obj1 = new ValidateTOKEN(Convert.ToString(Session["API_TOKEN"]), CRN_No);
-                    var myData = new JavaScriptSerializer().Serialize(obj1);
+                    ValidateTOKEN validateRequest = new ValidateTOKEN(Convert.ToString(Session["API_TOKEN"]), CRN_No);
+                    var myData = new JavaScriptSerializer().Serialize(validateRequest);
                     // Only this masked copy is kept for logging, so the real API token never
                     // reaches ApiLog.
                     Payload = new JavaScriptSerializer().Serialize(new ValidateTOKEN("****", CRN_No));
@@ -93,8 +93,8 @@ namespace DigiLockerApp
                 string IPAddress = GetUser_IP();
                 string CRN_No = Convert.ToString(Session["CRN"]);
                 string url = Config.GetToken;
-                AccessTokenReq obj = new AccessTokenReq(APPID, ClientSecret, IPAddress, CRN_No);
-                var myData = new JavaScriptSerializer().Serialize(obj);
+                AccessTokenReq tokenRequest = new AccessTokenReq(APPID, ClientSecret, IPAddress, CRN_No);
+                var myData = new JavaScriptSerializer().Serialize(tokenRequest);
                 // The client secret is masked in the logged copy, while the real secret goes only
                 // to the request body.
                 Payload = new JavaScriptSerializer().Serialize(new AccessTokenReq(APPID, "****", IPAddress, CRN_No));
