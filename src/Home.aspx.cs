@@ -71,8 +71,8 @@ namespace DigiLockerApp
             }
             catch (Exception ex)
             {
-                // Payload is still empty if the failure came before line 47, so such a log entry
-                // carries no CRN.
+                // Payload is still empty if the failure came before the masked copy was made, so
+                // such a log entry carries no CRN.
                 ExceptionMsg = ex.Message.ToString();
                 ExceptionFlag = "E";
                 ApiLogService.ApiLog(Operation_name, Payload, ExceptionMsg, ExceptionFlag);
